@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses EnemyScript behaviour unchanged, as its own component type.
+/// </summary>
+public class SmallAxeman : EnemyScript
+{
+}
