@@ -20,8 +20,8 @@ public static class Program
         for (string line; !Host.quit && (line = Console.ReadLine()) != null;) Console.WriteLine(Step(line));
     }
 
-    // "Play" or "Quit" presses the menu's button (Play then runs the game scene's first frame); "N Horizontal=1 Jump ..." holds that input for N
-    // frames, buttons pressed in the first of them.
+    // "Play" or "Quit" presses the menu's button (Play then runs the game scene's first frame);
+    // "N Horizontal=1 Jump ..." holds that input for N frames, buttons pressed in the first of them.
     public static string Step(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
