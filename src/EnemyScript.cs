@@ -83,7 +83,7 @@ public class EnemyScript : MonoBehaviour
         }
     }
     /// <summary>
-    /// Stops the agent and plays the attack, then reassigns the saved destination after 1 second.
+    /// Stops the agent and plays the attack, then resumes toward the saved destination after 1 second.
     /// </summary>
     IEnumerator PauseNavMeshDestination()
     {
@@ -92,5 +92,6 @@ public class EnemyScript : MonoBehaviour
         enemyAnimations.SetTrigger("Attack");
         yield return new WaitForSeconds(1);
         enemyNavMeshAgent.destination = destination;
+        enemyNavMeshAgent.isStopped = false;
     }
 }

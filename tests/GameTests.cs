@@ -241,7 +241,9 @@ public class GameTests
     [Fact]
     public void EnemyAtTheTreeHaltsAndHitsItEveryAttackDelay()
     {
-        EnemyScript enemy = EnemyAtTree();
+        Step("Play");
+        Step("210");
+        EnemyScript enemy = Object.FindObjectOfType<EnemyScript>();
         Assert.True(enemy.GetComponent<NavMeshAgent>().isStopped);
         Assert.InRange(Vector3.Distance(enemy.transform.position, Game.transform.position), 3.9f, 4f);
         Assert.True(enemy.enemyAnimations.values.ContainsKey("Attack"));

@@ -106,12 +106,12 @@ namespace Player
             if (Physics.CheckSphere(groundCheck.position, 0.2f, groundLayer))
             {
                 isGrounded = true;
+                playerAnimator.SetTrigger("Grounded");
             }
             else
             {
                 isGrounded = false;
             }
-            playerAnimator.SetTrigger("Grounded");
             // Keeps the camera distance units behind its parent every frame.
             mainCamera.transform.localPosition = new Vector3(mainCamera.transform.localPosition.x, mainCamera.transform.localPosition.y, -distance);
             // find nearest weapon
