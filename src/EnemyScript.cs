@@ -56,7 +56,7 @@ public class EnemyScript : MonoBehaviour
         if (Health - _amount <= 0)
         {
             Health = 0;
-            GameObject drop = Instantiate(nutritions, transform.position, Quaternion.identity);
+            Instantiate(nutritions, transform.position, Quaternion.identity);
             AudioManager.instance.PlaySFX(deathSFX);
             Destroy(gameObject);
         }

@@ -225,9 +225,9 @@ namespace Player
 
             // Axis input scales the speed, e.g. InpY 0.5 at speed 5 gives 2.5. When canMove is
             // false, both axes are 0.
-            float valueZ = canMove ? (isBurrowing ? burrowSpeed : speed) * InputManager.instance.InpY : 0; ;
+            float valueZ = canMove ? (isBurrowing ? burrowSpeed : speed) * InputManager.instance.InpY : 0;
 
-            float valueX = canMove ? (isBurrowing ? burrowSpeed : speed) * InputManager.instance.InpX : 0; ;
+            float valueX = canMove ? (isBurrowing ? burrowSpeed : speed) * InputManager.instance.InpX : 0;
 
             playerAnimator.SetFloat("InpX", InputManager.instance.InpX);
             playerAnimator.SetFloat("InpY", InputManager.instance.InpY);
